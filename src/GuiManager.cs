@@ -192,7 +192,7 @@ namespace LiarsDice
             storyboard.Begin();
         }
 
-        public static void TextBlockFadeIn(TextBlock textBlock, int seconds)
+        public static async Task TextBlockFadeIn(TextBlock textBlock, int seconds)
         {
             DoubleAnimation fadeIn = new DoubleAnimation
             {
@@ -206,7 +206,7 @@ namespace LiarsDice
             // way.
             textBlock.Visibility = Visibility.Visible;
 
-            Task.Delay(1000);
+            await Task.Delay(seconds * 1000);
         }
 
         public static void TextBlockFadeOut(TextBlock textBlock, int seconds)
