@@ -145,9 +145,8 @@ public class GameMaster
 
 			int returnCode = currentPlayer.Turn(session); // Current player to take their turn.
 
-            // Return code 0 is a bid and 1 is a call; any other value just moves to the next
-            // player.
-            if (returnCode == 0)
+            // Any return code other than a bid or a call just moves to the next player.
+            if (returnCode == Player.BID)
             {
                 gui.ShowBid(currentPlayer.LastQuantity, currentPlayer.LastValue, session.Players.IndexOf(currentPlayer));
                 // Sets the quantity selector's lower bound to the last quantity, so the next bid
@@ -155,7 +154,7 @@ public class GameMaster
                 gui.QuantitySelectorLowerBound = currentPlayer.LastQuantity;
 
             }
-			else if (returnCode == 1) // if, on their turn, the current player calls their predecessor a liar.
+			else if (returnCode == Player.CALL) // if, on their turn, the current player calls their predecessor a liar.
 			{
 				TextBlock tb = this.gui.PlayerStatus[Session.CurrentPlayerIndex];
 
