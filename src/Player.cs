@@ -53,37 +53,37 @@ namespace LiarsDice
             int prevVal = prevPlayer.lastValue;
 
             // Read before the increment below, so the first turn of a round sees 0.
-            int playedDice = session.TurnsPlayed;
+            int turnsPlayed = session.TurnsPlayed;
 
             var frequency = this.Dice.Frequency();
 
             int freq = frequency[prevPlayer.LastValue];
-            bool isSingle = prevQty - freq <= 0;
+            bool coveredByOwnDice = prevQty - freq <= 0;
 
             Random random = new Random();
             int maxValue = frequency.Max();
             int maxIndex = Array.IndexOf(frequency, maxValue);
 
-            bool calledByMinusOne = (prevQty - freq == 1) ? true : false;
+            bool shortByOne = prevQty - freq == 1;
             // The share of all dice on the table that the previous bid still needs from others.
             // For a bid of 6, holding 1, with 20 dice: 5/20 = 0.25.
-            bool comparedToTotalDice = ((Convert.ToDouble(prevQty) - Convert.ToDouble(freq)) / Convert.ToDouble(totalDice)) < 0.25;
-            bool comparedToTotalDice2 = ((Convert.ToDouble(prevQty) - Convert.ToDouble(freq)) / Convert.ToDouble(totalDice)) > 0.2f;
-            bool comparedToTotalDice3 = ((Convert.ToDouble(prevQty) - Convert.ToDouble(freq)) / Convert.ToDouble(totalDice)) > 0.7f;
+            bool shareBelowQuarter = ((prevQty - freq) / Convert.ToDouble(totalDice)) < 0.25;
+            bool shareAboveFifth = ((prevQty - freq) / Convert.ToDouble(totalDice)) > 0.2f;
+            bool shareAboveSevenTenths = ((prevQty - freq) / Convert.ToDouble(totalDice)) > 0.7f;
 
             session.TurnsPlayed++;
             // From the third turn on, or when that share passes 0.7, two bids are called: one
             // equal to every die on the table, and one short by at least two dice and by a quarter
             // of the table or more.
-            if (playedDice >= 2 || comparedToTotalDice3)
+            if (turnsPlayed >= 2 || shareAboveSevenTenths)
             {
                 if (prevQty == totalDice)
                 {
                     return Player.CALL;
                 }
-                else if (!isSingle && !calledByMinusOne && !comparedToTotalDice)
+                else if (!coveredByOwnDice && !shortByOne && !shareBelowQuarter)
                 {    
-                    if (comparedToTotalDice2)
+                    if (shareAboveFifth)
                     {
                         return Player.CALL;
                     }
@@ -96,7 +96,7 @@ namespace LiarsDice
 
             }
 
-            if (playedDice == 0)
+            if (turnsPlayed == 0)
             {
                 if (Chance(0.5))
                 {
