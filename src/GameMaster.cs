@@ -68,7 +68,7 @@ public class GameMaster
 		}
 
 		// Main loop
-		while (Session.SessionActive == true)
+		while (Session.SessionActive)
 		{
 			gui.Status.Text = "";
 			Player currentPlayer = Session.CurrentPlayer();
@@ -208,10 +208,10 @@ public class GameMaster
 			tb.BeginAnimation(TextBlock.OpacityProperty, null);
 			tb.Opacity = 1;
 
-			TextBlock tb2 = this.gui.Wins[i];
+			TextBlock tbWins = this.gui.Wins[i];
 
-			tb2.BeginAnimation(TextBlock.OpacityProperty, null);
-			tb2.Opacity = 1;
+			tbWins.BeginAnimation(TextBlock.OpacityProperty, null);
+			tbWins.Opacity = 1;
 		}
 
 		Player playerCalled = this.session.PlayerFromLastTurn;
@@ -233,7 +233,7 @@ public class GameMaster
 		{
 			if (playerCalled is HumanPlayer)
 			{
-				gui.Status.Text = $"You were tellin the truth. You win the round.";
+				gui.Status.Text = "You were tellin the truth. You win the round.";
 			}
 			else
 			{
@@ -316,8 +316,6 @@ public class GameMaster
 		}
 		// Recomputed because the challenge removed a die.
 		gui.QuantitySelectorUpperBound = session.TotalDiceOnTable();
-		gui.QuantitySelectorLowerBound = 1;
-
 		gui.QuantitySelectorLowerBound = 1;
         this.session.reset();
 		this.UpdatePlayersDisplay();
